@@ -2,15 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using Photon.Pun;
 
-/// <summary>
-/// The values are stored in PlayerPrefs under "SinglePlayer", so they must keep these numbers.
-/// </summary>
-public enum GameMode
-{
-    OnePlayer = 0,
-    TwoPlayer = 1,
-    MultiPlayer = 2,
-}
 
 
 
