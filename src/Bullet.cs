@@ -75,10 +75,9 @@ public class Bullet : MonoBehaviour
                 base.gameObject.GetComponent<BoxCollider>().enabled = false;
                 UnityEngine.Object.Destroy(base.gameObject);
             }
-            // These checks are not exclusive: a bullet with neither flag that hits a player
-            // matches here and again at the later player check, so the player gets the 150 push
-            // twice.
-            bool flag5 = !this.playerBullet && collision.gameObject.GetComponent<ActionMan>().player;
+            // Player 2's bullet hitting the player; a bullet with neither flag is handled by the
+            // later player check, so each hit pushes once.
+            bool flag5 = this.player2Bullet && collision.gameObject.GetComponent<ActionMan>().player;
             if (flag5)
             {
                 // Unparenting keeps the blood effect alive, because destroying the bullet also

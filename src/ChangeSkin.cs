@@ -15,8 +15,8 @@ public class ChangeSkin : MonoBehaviour
     {
         _renderer = GetComponent<Renderer>();
 
-        // Any id other than 1 selects skin2, so 0, 2 or a negative id all give the second skin.
-        _renderer.material = id == 1 ? skin1 : skin2;
+        // "Skin" holds 1 or 2: 2 selects skin2, any other id (0 on a fresh save) skin1.
+        _renderer.material = id == 2 ? skin2 : skin1;
     }
 
     public void SetSkinMP(int id)
@@ -36,6 +36,6 @@ public class ChangeSkin : MonoBehaviour
         gameObject.SetActive(true);
         _renderer = GetComponent<Renderer>();
 
-        _renderer.material = id == 1 ? skin1 : skin2;
+        _renderer.material = id == 2 ? skin2 : skin1;
     }
 }

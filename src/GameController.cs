@@ -240,7 +240,7 @@ public class GameCOntroller : MonoBehaviour
     public void ChangeSkinP2()
     {
         // reset
-        for (int index = 0; index < player.GetComponent<ManPrefScript>().allMans.Length; index++)
+        for (int index = 0; index < player2.GetComponent<ManPrefScript>().allMans.Length; index++)
         {
             player2.GetComponent<ManPrefScript>().allMans[index].SetActive(false);
         }

@@ -220,9 +220,27 @@ public class MenuController : MonoBehaviour
             Invoke("Loading", 1f);
     }
 
+    /// <summary>
+    /// Starts an online match in scene 2, the online arena.
+    /// </summary>
+    public void LoadLevelOnline()
+    {
+        PlayerPrefs.DeleteKey("SinglePlayer");
+        PlayerPrefs.DeleteKey("SCORED");
+        PlayerPrefs.DeleteKey("EnemyScore");
+        PlayerPrefs.DeleteKey("MyScore");
+        PlayerPrefs.SetInt("SinglePlayer", (int)GameMode.MultiPlayer);
+        Invoke("LoadingOnline", 0.1f);
+    }
+
     void Loading()
     {
         Application.LoadLevel(1);
+    }
+
+    void LoadingOnline()
+    {
+        Application.LoadLevel(2);
     }
 
     /// <summary>

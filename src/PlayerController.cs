@@ -169,6 +169,7 @@ public class PlayerController : PersistentSingleton<PlayerController>
 
     public void ActivateTwoPlayerGameMode()
     {
+        TwoPlayer = gameMode == GameMode.TwoPlayer;
         multiplayerControls.SetActive(true);
         localControls.SetActive(false);
 
@@ -325,10 +326,8 @@ public class PlayerController : PersistentSingleton<PlayerController>
     public void PlayerFire2()
     {
         player2Muzzle.SetActive(true);
-        // reverse is written on the prefab after this Instantiate, so the copy just created keeps
-        // its old value and only later shots see the new one.
-        Instantiate(PlayerBullet2, ShootPointPlayer2.transform.position + new Vector3(0, 0, 0), ShootPointPlayer2.transform.rotation);
-        PlayerBullet2.GetComponent<Bullet>().reverse = playerSCript2.ManReverse;
+        GameObject bullet = Instantiate(PlayerBullet2, ShootPointPlayer2.transform.position + new Vector3(0, 0, 0), ShootPointPlayer2.transform.rotation);
+        bullet.GetComponent<Bullet>().reverse = playerSCript2.ManReverse;
     }
     public void ResetRotation2()
     {
@@ -383,8 +382,8 @@ public class PlayerController : PersistentSingleton<PlayerController>
         else
         {
             player1Muzzle.SetActive(true);
-            Instantiate(PlayerBullet, ShootPointPlayer.transform.position + new Vector3(0, 0, 0), ShootPointPlayer.transform.rotation);
-            PlayerBullet.GetComponent<Bullet>().reverse = playerSCript.ManReverse;
+            GameObject bullet = Instantiate(PlayerBullet, ShootPointPlayer.transform.position + new Vector3(0, 0, 0), ShootPointPlayer.transform.rotation);
+            bullet.GetComponent<Bullet>().reverse = playerSCript.ManReverse;
         }
     }
 
@@ -395,16 +394,17 @@ public class PlayerController : PersistentSingleton<PlayerController>
     public void PlayerFireMP()
     {
         player1Muzzle.SetActive(true);
+        GameObject bullet;
 
         if (gameControllerMP.PlayerId == 0)
         {
-            PhotonNetwork.Instantiate(PlayerBullet.name, ShootPointPlayer.transform.position + new Vector3(0, 0, 0), ShootPointPlayer.transform.rotation, 0);
+            bullet = PhotonNetwork.Instantiate(PlayerBullet.name, ShootPointPlayer.transform.position + new Vector3(0, 0, 0), ShootPointPlayer.transform.rotation, 0);
         }
         else
         {
-            PhotonNetwork.Instantiate(PlayerBullet.name, ShootPointPlayer.transform.position + new Vector3(0, 0, 0), ShootPointPlayer.transform.rotation, 0);
+            bullet = PhotonNetwork.Instantiate(PlayerBullet.name, ShootPointPlayer.transform.position + new Vector3(0, 0, 0), ShootPointPlayer.transform.rotation, 0);
         }
-        PlayerBullet.GetComponent<Bullet>().reverse = playerSCript.ManReverse;
+        bullet.GetComponent<Bullet>().reverse = playerSCript.ManReverse;
     }
 
     /// <summary>
