@@ -41,6 +41,7 @@ public class OnlineTests
         string[] shows = output.Split("scene 2 \"Online\"");
         Assert.Equal("DeathDetector pos (-5, 0, 0) | audio plays 2", Line(shows[1], "DeathDetector"));
         Assert.NotNull(Line(shows[1], "piece1"));
+        Assert.Equal(1, PlayerPrefs.GetInt("EnemyScore"));
         Assert.Null(Line(shows[2], "AI Scored!"));
         Assert.Null(Line(shows[3], "piece1"));
         Assert.StartsWith("Man1", After(shows[3], "Player(Clone)"));
