@@ -16,14 +16,13 @@ namespace UnityEngine
         public Vector3 velocity;
         public bool isKinematic;
         public RigidbodyConstraints constraints;
-        public float mass = 1;
 
         // A force over one physics step of 0.02 s; no simulation beyond the velocity it gives.
         public void AddForce(Vector3 force)
         {
             if (!isKinematic)
             {
-                velocity = velocity + force * (0.02f / mass);
+                velocity = velocity + force * 0.02f;
             }
         }
 
@@ -154,11 +153,6 @@ namespace UnityEngine
         internal static double clock;
         public static float deltaTime;
         public static float timeScale = 1;
-
-        public static float time
-        {
-            get { return (float)clock; }
-        }
     }
 
     public static class Random
@@ -169,11 +163,6 @@ namespace UnityEngine
         public static int Range(int min, int max)
         {
             return max <= min ? min : random.Next(min, max);
-        }
-
-        public static float Range(float min, float max)
-        {
-            return min + (float)random.NextDouble() * (max - min);
         }
     }
 
