@@ -185,10 +185,10 @@ public class PlayerController : PersistentSingleton<PlayerController>
         player1Muzzle = player.GetComponentInChildren<ParticleSystem>().gameObject;
         player2Muzzle = player2.GetComponentInChildren<ParticleSystem>().gameObject;
 
-        // Each local player gets a random body. The random coin gives one player skin1 and the
-        // other skin2, so the two always differ.
-        int man1 = Random.Range(0, player.GetComponent<ManPrefScript>().allMans.Length);
-        int man2 = Random.Range(0, player2.GetComponent<ManPrefScript>().allMans.Length);
+        // Each local player gets the body picked in the menu. The random coin gives one player
+        // skin1 and the other skin2, so the two always differ.
+        int man1 = PlayerPrefs.GetInt("Player1Skin");
+        int man2 = PlayerPrefs.GetInt("Player2Skin");
 
         player.GetComponent<ManPrefScript>().allMans[man1].SetActive(true);
         player2.GetComponent<ManPrefScript>().allMans[man2].SetActive(true);

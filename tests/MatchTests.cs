@@ -36,9 +36,13 @@ public class MatchTests
     [Fact]
     public void G1_TwoPlayerRoundSetUp()
     {
-        string show = LastShow(Run(With(Match("LoadLevelMulti"), "show")));
+        // The bodies are those picked in the menu's two-player canvas.
+        string show = LastShow(Run(With(new[] { "wait 0.1", "click MenuController GoToMultiplayerMode", "click MenuController Change1SkinP1Right",
+            "click MenuController Change2SkinP1Left" }, With(Match("LoadLevelMulti"), "show"))));
         string skin1 = After(show, "Player(Clone)");
         string skin2 = After(show, "Player2(Clone)");
+        Assert.StartsWith("Man2 ", skin1);
+        Assert.StartsWith("Man3 ", skin2);
         Assert.NotEqual(skin1.Contains("Skin1"), skin2.Contains("Skin1"));
         Assert.NotNull(Line(show, "MultiplayerContr"));
         Assert.NotNull(Line(show, "multiplayerControls"));
@@ -53,7 +57,7 @@ public class MatchTests
         string output = Run(With(Match(), "touch Player(Clone)/Feet Ground", "press e", "wait 0.5", "release e", "wait 0.02", "show",
             "press w", "wait 0.02", "release w", "show", "wait 1.3", "show"));
         string[] shows = output.Split("scene 1").Skip(1).ToArray();
-        Assert.Matches(@"rot \(0, 0, [67]\d(\.\d+)?\)", Line(Section(shows[0], "Player(Clone)"), "Hand"));
+        Assert.Matches(@"rot \(0, 0, -1[01]\d(\.\d+)?\)", Line(Section(shows[0], "Player(Clone)"), "Hand"));
         Assert.NotNull(Line(shows[0], "PlayerBullet(Clone)"));
         Assert.NotNull(Line(shows[0], "Muzzle"));
         Assert.Contains("velocity (0, 16, 0)", Line(shows[1], "Player(Clone)"));
@@ -62,7 +66,7 @@ public class MatchTests
 
         string grounded = Run(With(Match(), "press w", "wait 0.02", "show", "pointer Shoot down", "wait 0.3", "pointer Shoot up", "wait 0.02", "show"));
         Assert.Contains("velocity (0, 0, 0)", Line(grounded.Substring(0, grounded.LastIndexOf("scene ")), "Player(Clone)"));
-        Assert.Matches(@"rot \(0, 0, 5\d(\.\d+)?\)", Line(Section(LastShow(grounded), "Player(Clone)"), "Hand"));
+        Assert.Matches(@"rot \(0, 0, -12\d(\.\d+)?\)", Line(Section(LastShow(grounded), "Player(Clone)"), "Hand"));
         Assert.NotNull(Line(LastShow(grounded), "PlayerBullet(Clone)"));
     }
 
@@ -72,7 +76,7 @@ public class MatchTests
         string output = Run(With(Match("LoadLevelMulti"), "touch Player2(Clone)/Feet Ground", "press o", "wait 0.5", "release o", "wait 0.02", "show",
             "press i", "wait 0.02", "pointer Shoot2 down", "wait 0.2", "pointer Shoot2 up", "wait 0.02", "show"));
         string first = output.Substring(0, output.LastIndexOf("scene "));
-        Assert.Matches(@"rot \(0, -[67]\d(\.\d+)?, 0\)", Line(Section(first, "Player2(Clone)"), "Hand"));
+        Assert.Matches(@"rot \([12]\d(\.\d+)?, -90, -90\)", Line(Section(first, "Player2(Clone)"), "Hand"));
         Assert.Equal(1, Count(first, "PlayerBullet2(Clone)"));
         string last = LastShow(output);
         Assert.Contains("velocity (0, 16, 0)", Line(last, "Player2(Clone)"));
