@@ -213,6 +213,8 @@ public static class Scenes
         }
 
         GameObject hand = Make("Hand", fighter, x: -0.5f, y: 0.5f);
+        // At rest player 1 aims to +X; player 2 and the bot aim to -X, and their -Y turn stays in the play plane.
+        hand.transform.localRotation = side == 1 ? Quaternion.Euler(0, 0, 180) : Quaternion.Euler(90, 0, 0);
         hand.AddComponent<HingeJoint>();
         hand.AddComponent<Rigidbody>();
         GameObject shootPoint = Make("ShootPoint", hand, tag: shootPointTag, x: -1);

@@ -28,7 +28,7 @@ public class OnlineTests
     {
         string output = Run(With(Online, "press e", "wait 0.5", "release e", "wait 0.02", "show", "pointer Shoot down", "wait 0.2", "pointer Shoot up", "wait 0.02", "show"));
         string first = output.Substring(0, output.LastIndexOf("scene "));
-        Assert.Matches(@"rot \(0, 0, [67]\d(\.\d+)?\)", Line(Section(first, "Player(Clone)"), "Hand"));
+        Assert.Matches(@"rot \(0, 0, -1[01]\d(\.\d+)?\)", Line(Section(first, "Player(Clone)"), "Hand"));
         Assert.Equal(1, Count(first, "PlayerBullet(Clone)"));
         Assert.Equal(2, Count(LastShow(output), "PlayerBullet(Clone)"));
         Assert.Equal(1, Count(LastShow(output), "Bomb(Clone)"));
