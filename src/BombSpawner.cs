@@ -20,16 +20,15 @@ public class BombSpawner : MonoBehaviour {
 		timer -= Time.deltaTime;
 		if (timer <= 0)
 		{
+			// One random point gives both position and rotation. An empty points array throws here.
+			int point = Random.Range(0, points.Length);
 			if(Multiplayer)
 			{
-				// Position and rotation come from two separate random picks, so a bomb can use one
-				// point's position with another point's rotation. An empty points array throws
-				// here.
-				PhotonNetwork.Instantiate(prefabBomb.name, points[Random.Range(0, points.Length)].transform.position , points[Random.Range(0, points.Length)].transform.rotation, 0);
+				PhotonNetwork.Instantiate(prefabBomb.name, points[point].transform.position , points[point].transform.rotation, 0);
 			}
 			else
 			{
-				Instantiate(prefabBomb, points[Random.Range(0, points.Length)].transform.position , points[Random.Range(0, points.Length)].transform.rotation);
+				Instantiate(prefabBomb, points[point].transform.position , points[point].transform.rotation);
 			}
 			timer = 3;
 		}

@@ -11,12 +11,12 @@ public class Bullet : MonoBehaviour
     private void Update()
     {
         bool playerBullet = this.playerBullet;
+        bool player2Bullet = this.player2Bullet;
         if (playerBullet)
         {
             base.transform.Translate(Vector3.left * Time.deltaTime * 40f);
         }
-        bool player2Bullet = this.player2Bullet;
-        if (player2Bullet)
+        else if (player2Bullet)
         {
             base.transform.Translate(Vector3.left * Time.deltaTime * 40f);
         }

@@ -83,14 +83,14 @@ public class DetectDeath : MonoBehaviour
             {
                 if(collision.CompareTag("TrainDeath"))
                 {
-                    // The AudioSource is passed as an RPC argument; the receiving method plays
-                    // whatever reference arrives.
-                    photonView.RPC("PlayPhotonSount", RpcTarget.All, gameObject.GetComponent<AudioSource>());
+                    // A component can't be sent as an RPC argument; each client plays its own copy's
+                    // AudioSource.
+                    photonView.RPC("PlayPhotonSount", RpcTarget.All);
                     photonView.RPC("DeathPhoton", RpcTarget.All);
                 }
                 if(collision.CompareTag("Train"))
                 {
-                    photonView.RPC("PlayPhotonSount", RpcTarget.All, gameObject.GetComponent<AudioSource>());
+                    photonView.RPC("PlayPhotonSount", RpcTarget.All);
 
                     photonView.RPC("DeathPhoton", RpcTarget.All);
                 }
@@ -349,9 +349,9 @@ public class DetectDeath : MonoBehaviour
 
     [PunRPC]
 
-    public void PlayPhotonSount(AudioSource audioSource)
+    public void PlayPhotonSount()
     {
-        audioSource.Play();
+        gameObject.GetComponent<AudioSource>().Play();
     }
 
     [PunRPC]

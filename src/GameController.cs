@@ -291,20 +291,22 @@ public class GameCOntroller : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds the base payout a second time; GameOverMoney shows double, e.g. 2 * 1000 = 2000 for a
-    /// 5-0 win.
+    /// Adds the base payout a second time, once and only when an ad is ready to show; GameOverMoney
+    /// shows double, e.g. 2 * 1000 = 2000 for a 5-0 win.
     /// </summary>
     public void ShowReawrdVideo()
     {
         rewardedShown = true;
+        bool reward = !Doubled && Advertisement.IsReady();
+        Doubled |= reward;
 
-        if (PlayerPrefs.GetInt("MyScore") >= 5)
+        if (reward && PlayerPrefs.GetInt("MyScore") >= 5)
         {
             PlayerPrefs.SetInt("PlayerMoney", PlayerPrefs.GetInt("PlayerMoney") + 500 + PlayerPrefs.GetInt("MyScore") * 100);
             GameOverMoney = 2 * (500 + PlayerPrefs.GetInt("MyScore") * 100);
         }
 
-        if (PlayerPrefs.GetInt("EnemyScore") >= 5)
+        if (reward && PlayerPrefs.GetInt("EnemyScore") >= 5)
         {
             PlayerPrefs.SetInt("PlayerMoney", PlayerPrefs.GetInt("PlayerMoney") + PlayerPrefs.GetInt("MyScore") * 100);
             
@@ -318,7 +320,6 @@ public class GameCOntroller : MonoBehaviour
             Invoke("ResumeAudio", 1);
         }
 
-        // Money is credited before this check, so it is granted even when no ad shows.
         if (Advertisement.IsReady())
         {
             Advertisement.Show();

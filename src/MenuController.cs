@@ -272,6 +272,7 @@ public class MenuController : MonoBehaviour
             }
             else
             {
+                player.GetComponent<ManPrefScript>().allMans[i].GetComponent<Renderer>().material = player.GetComponent<ManPrefScript>().allMans[i].GetComponent<ChangeSkin>().skin1;
                 player.GetComponent<ManPrefScript>().allMans[0].SetActive(true);
                 PlayerPrefs.SetInt("PlayerSkin", 0);
             }
@@ -303,6 +304,7 @@ public class MenuController : MonoBehaviour
             }
             else
             {
+                player.GetComponent<ManPrefScript>().allMans[i].GetComponent<Renderer>().material = player.GetComponent<ManPrefScript>().allMans[i].GetComponent<ChangeSkin>().skin1;
                 player.GetComponent<ManPrefScript>().allMans[player.GetComponent<ManPrefScript>().allMans.Length - 1].SetActive(true);
                 PlayerPrefs.SetInt("PlayerSkin", player.GetComponent<ManPrefScript>().allMans.Length - 1);
             }

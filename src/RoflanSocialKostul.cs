@@ -62,10 +62,11 @@ public class RoflanSocialKostul : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides the buttons at once and resets End on the HideButtons animator instead of the parent.
+    /// Hides the buttons at once, resets Start on the parent and End on the HideButtons animator.
     /// </summary>
     void DisableButtons1()
     {
+        gameObject.GetComponentInParent<Animator>().SetInteger("Start", 0);
         HideButtons.GetComponent<Animator>().SetInteger("End", 0);
         foreach (GameObject i in Buttons)
         {

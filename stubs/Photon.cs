@@ -27,6 +27,14 @@ namespace Photon.Pun
 
         public void RPC(string methodName, RpcTarget target, params object[] parameters)
         {
+            // The arguments go over the network as plain values; a scene object can't be sent.
+            foreach (object parameter in parameters)
+            {
+                if (parameter is Object)
+                {
+                    throw new System.ArgumentException("PhotonView.RPC: can't serialize the " + parameter.GetType().Name + " argument of " + methodName);
+                }
+            }
             foreach (MonoBehaviour script in gameObject.GetComponents<MonoBehaviour>())
             {
                 MethodInfo method = script.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);

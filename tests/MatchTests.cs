@@ -98,6 +98,9 @@ public class MatchTests
         string reversed = LastShow(Run(With(Match(), "touch Player(Clone) Bot(Clone)", "press e", "wait 0.02", "release e", "wait 0.02",
             "touch PlayerBullet(Clone) Bot(Clone)", "wait 0.02", "show")));
         Assert.Contains("velocity (-3, 0, 0)", Line(reversed, "Bot(Clone)"));
+        string reversed2 = LastShow(Run(With(Match("LoadLevelMulti"), "touch Player2(Clone) Player(Clone)", "press o", "wait 0.02", "release o", "wait 0.02",
+            "touch PlayerBullet2(Clone) Player(Clone)", "wait 0.02", "show")));
+        Assert.Contains("velocity (3, 0, 0)", Line(reversed2, "Player(Clone)"));
 
         string scenery = Run(With(Match(), "press e", "wait 0.02", "release e", "wait 0.02", "press e", "wait 0.02", "release e", "wait 0.02",
             "touch PlayerBullet(Clone) Ground", "wait 0.02", "show", "wait 4", "show"));
@@ -197,13 +200,15 @@ public class MatchTests
     }
 
     [Fact]
-    public void G9_TheRewardedVideoDoublesThePay()
+    public void G9_TheRewardedVideoPaysOnlyWhenAnAdShows()
     {
-        string output = Run(With(Match(), With(Kill("Bot(Clone)", 5), "click GameCOntroller ShowReawrdVideo", "wait 0.5", "show", "wait 0.6", "show")));
+        // No ad is ready here: however often it is pressed, the pay is not added again.
+        string output = Run(With(Match(), With(Kill("Bot(Clone)", 5), "click GameCOntroller ShowReawrdVideo", "click GameCOntroller ShowReawrdVideo",
+            "wait 0.5", "show", "wait 0.6", "show")));
         string first = output.Substring(0, output.LastIndexOf("scene "));
         Assert.Contains("volume 0", first.Substring(first.LastIndexOf("scene ")));
-        Assert.Equal("GameOverMoneyTXT | text \"EARNED MONEY 2000$\"", Line(first, "GameOverMoneyTXT"));
-        Assert.Equal(2000, PlayerPrefs.GetInt("PlayerMoney"));
+        Assert.Equal("GameOverMoneyTXT | text \"EARNED MONEY 1000$\"", Line(first, "GameOverMoneyTXT"));
+        Assert.Equal(1000, PlayerPrefs.GetInt("PlayerMoney"));
         Assert.Contains("volume 1", LastShow(output).Split('\n')[0]);
     }
 

@@ -112,7 +112,7 @@ public class MenuTests
         Assert.NotNull(Line(shows[2], "Facebook"));
         Assert.Equal("Social | animator Start=0 End=0", Line(shows[3], "Social"));
         Assert.Null(Line(shows[3], "Facebook"));
-        Assert.Equal("Social | animator Start=1 End=0", Line(shows[4], "Social"));
+        Assert.Equal("Social | animator Start=0 End=0", Line(shows[4], "Social"));
         Assert.Null(Line(shows[4], "Facebook"));
     }
 
