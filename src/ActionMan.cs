@@ -280,7 +280,7 @@ public class ActionMan : MonoBehaviour
         RamdomBotShootTime = Random.Range(65, 90);
         cooldown = true;
         // Needs PlayerController.Instance.EnemyBullet, botShootPoint and AiMuzzle assigned.
-        GameObject bullet = Instantiate(PlayerController.Instance.EnemyBullet, botShootPoint.transform.position + new Vector3(0, 0, 0), botShootPoint.transform.rotation);
+        GameObject bullet = Instantiate(PlayerController.Instance.EnemyBullet, botShootPoint.transform.position, botShootPoint.transform.rotation);
         bullet.GetComponent<Bullet>().reverse = ManReverse;
         
         AiMuzzle.SetActive(true);

@@ -21,7 +21,7 @@ public class BombChild : MonoBehaviour
 	{
 		if(other.gameObject.GetComponent<Rigidbody>() && other.tag != "Death")
 		{
-			gameObject.GetComponentInParent<BombBOOM>().coll.enabled = (false);
+			gameObject.GetComponentInParent<BombBOOM>().coll.enabled = false;
 			other.gameObject.GetComponent<Rigidbody>().AddForce(Vector3.up * 2000);
             gameObject.GetComponentInParent<BombBOOM>().expl.SetActive(true);
             gameObject.GetComponentInParent<BombBOOM>().fire.SetActive(true);

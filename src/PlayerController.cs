@@ -326,7 +326,7 @@ public class PlayerController : PersistentSingleton<PlayerController>
     public void PlayerFire2()
     {
         player2Muzzle.SetActive(true);
-        GameObject bullet = Instantiate(PlayerBullet2, ShootPointPlayer2.transform.position + new Vector3(0, 0, 0), ShootPointPlayer2.transform.rotation);
+        GameObject bullet = Instantiate(PlayerBullet2, ShootPointPlayer2.transform.position, ShootPointPlayer2.transform.rotation);
         bullet.GetComponent<Bullet>().reverse = playerSCript2.ManReverse;
     }
     public void ResetRotation2()
@@ -382,7 +382,7 @@ public class PlayerController : PersistentSingleton<PlayerController>
         else
         {
             player1Muzzle.SetActive(true);
-            GameObject bullet = Instantiate(PlayerBullet, ShootPointPlayer.transform.position + new Vector3(0, 0, 0), ShootPointPlayer.transform.rotation);
+            GameObject bullet = Instantiate(PlayerBullet, ShootPointPlayer.transform.position, ShootPointPlayer.transform.rotation);
             bullet.GetComponent<Bullet>().reverse = playerSCript.ManReverse;
         }
     }
@@ -398,11 +398,11 @@ public class PlayerController : PersistentSingleton<PlayerController>
 
         if (gameControllerMP.PlayerId == 0)
         {
-            bullet = PhotonNetwork.Instantiate(PlayerBullet.name, ShootPointPlayer.transform.position + new Vector3(0, 0, 0), ShootPointPlayer.transform.rotation, 0);
+            bullet = PhotonNetwork.Instantiate(PlayerBullet.name, ShootPointPlayer.transform.position, ShootPointPlayer.transform.rotation, 0);
         }
         else
         {
-            bullet = PhotonNetwork.Instantiate(PlayerBullet.name, ShootPointPlayer.transform.position + new Vector3(0, 0, 0), ShootPointPlayer.transform.rotation, 0);
+            bullet = PhotonNetwork.Instantiate(PlayerBullet.name, ShootPointPlayer.transform.position, ShootPointPlayer.transform.rotation, 0);
         }
         bullet.GetComponent<Bullet>().reverse = playerSCript.ManReverse;
     }
