@@ -150,7 +150,7 @@ public static class Scenes
         controller.jump2 = ButtonObject("jump2", controller.multiplayerControls).GetComponent<Button>();
         controller.levels = levels;
 
-        GameCOntroller game = Make("GameCOntroller").AddComponent<GameCOntroller>();
+        GameController game = Make("GameController").AddComponent<GameController>();
         game.loading = Make("loading", active: false);
         game.RestartBTN = ButtonObject("RestartBTN");
         game.MainMenuBTN = ButtonObject("MainMenuBTN");

@@ -7,7 +7,7 @@ public class DetectDeath : MonoBehaviour
 {
     public bool player2;
     public bool player;
-    public GameCOntroller cOntroller;
+    public GameController controller;
     public GameControllerMP controllerMP;
     PhotonView photonView;
     public GameObject player1Scored;
@@ -36,7 +36,7 @@ public class DetectDeath : MonoBehaviour
     {
         if(gameMode != GameMode.MultiPlayer)
         {
-            cOntroller = GameCOntroller.instance;
+            controller = GameController.instance;
         }
 
         player1Scored = GameObject.Find("Player1 Scored!");
@@ -140,8 +140,8 @@ public class DetectDeath : MonoBehaviour
                 // single player and the Player2 banner in two-player mode.
                 if(player)
                 {
-                    cOntroller.DeathBool = true;
-                    cOntroller.EnemyScore.GetComponent<Animator>().enabled = true;
+                    controller.DeathBool = true;
+                    controller.EnemyScore.GetComponent<Animator>().enabled = true;
                     PersistentSingleton<PlayerController>.Instance.localControls.SetActive(false);
                     PersistentSingleton<PlayerController>.Instance.multiplayerControls.SetActive(false);
 
@@ -170,15 +170,15 @@ public class DetectDeath : MonoBehaviour
 
                     // Disabling the controller stops further input until the scene reloads.
                     PersistentSingleton<PlayerController>.Instance.enabled = false;
-                    if (!cOntroller.GameOver)
+                    if (!controller.GameOver)
                         Invoke("RestartLevel", 2f);
                 }
 
                 // Dying as player2 gives the point to player 1.
                 if(player2)
                 {
-                    cOntroller.DeathBool = true;
-                    cOntroller.MysCore.GetComponent<Animator>().enabled = true;
+                    controller.DeathBool = true;
+                    controller.MysCore.GetComponent<Animator>().enabled = true;
                     PersistentSingleton<PlayerController>.Instance.localControls.SetActive(false);
                     PersistentSingleton<PlayerController>.Instance.multiplayerControls.SetActive(false);
 
@@ -195,7 +195,7 @@ public class DetectDeath : MonoBehaviour
 
                     PersistentSingleton<PlayerController>.Instance.enabled = false;
                     PlayerPrefs.SetInt("SCORED",1);
-                    if (!cOntroller.GameOver)
+                    if (!controller.GameOver)
                         Invoke("RestartLevel", 2f);
                 }
 
@@ -203,8 +203,8 @@ public class DetectDeath : MonoBehaviour
                 // player 1.
                 if(!player && !player2)
                 {
-                    cOntroller.DeathBool = true;
-                    cOntroller.MysCore.GetComponent<Animator>().enabled = true;
+                    controller.DeathBool = true;
+                    controller.MysCore.GetComponent<Animator>().enabled = true;
                     PersistentSingleton<PlayerController>.Instance.localControls.SetActive(false);
                     PersistentSingleton<PlayerController>.Instance.multiplayerControls.SetActive(false);
 
@@ -220,7 +220,7 @@ public class DetectDeath : MonoBehaviour
                     PlayerPrefs.SetInt("SCORED",1);
 
                     PersistentSingleton<PlayerController>.Instance.enabled = false;
-                    if (!cOntroller.GameOver)
+                    if (!controller.GameOver)
                         Invoke("RestartLevel", 2f);
                 }
 
@@ -265,8 +265,8 @@ public class DetectDeath : MonoBehaviour
 
                 if(player)
                 {
-                    cOntroller.DeathBool = true;
-                    cOntroller.EnemyScore.GetComponent<Animator>().enabled = true;
+                    controller.DeathBool = true;
+                    controller.EnemyScore.GetComponent<Animator>().enabled = true;
                     PersistentSingleton<PlayerController>.Instance.localControls.SetActive(false);
                     PersistentSingleton<PlayerController>.Instance.multiplayerControls.SetActive(false);
 
@@ -295,14 +295,14 @@ public class DetectDeath : MonoBehaviour
                     }
 
                     PersistentSingleton<PlayerController>.Instance.enabled = false;
-                    if (!cOntroller.GameOver)
+                    if (!controller.GameOver)
                         Invoke("RestartLevel", 2f);
                 }
 
                 if(player2)
                 {
-                    cOntroller.DeathBool = true;
-                    cOntroller.MysCore.GetComponent<Animator>().enabled = true;
+                    controller.DeathBool = true;
+                    controller.MysCore.GetComponent<Animator>().enabled = true;
                     PersistentSingleton<PlayerController>.Instance.localControls.SetActive(false);
                     PersistentSingleton<PlayerController>.Instance.multiplayerControls.SetActive(false);
                     if(PlayerPrefs.HasKey("MyScore"))
@@ -317,14 +317,14 @@ public class DetectDeath : MonoBehaviour
 
                     PersistentSingleton<PlayerController>.Instance.enabled = false;
                     PlayerPrefs.SetInt("SCORED",1);
-                    if (!cOntroller.GameOver)
+                    if (!controller.GameOver)
                         Invoke("RestartLevel", 2f);
                 }
 
                 if(!player && !player2)
                 {
-                    cOntroller.DeathBool = true;
-                    cOntroller.MysCore.GetComponent<Animator>().enabled = true;
+                    controller.DeathBool = true;
+                    controller.MysCore.GetComponent<Animator>().enabled = true;
                     PersistentSingleton<PlayerController>.Instance.localControls.SetActive(false);
                     PersistentSingleton<PlayerController>.Instance.multiplayerControls.SetActive(false);
                     if(PlayerPrefs.HasKey("MyScore"))
@@ -340,7 +340,7 @@ public class DetectDeath : MonoBehaviour
                     PlayerPrefs.SetInt("SCORED",1);
 
                     PersistentSingleton<PlayerController>.Instance.enabled = false;
-                    if (!cOntroller.GameOver)
+                    if (!controller.GameOver)
                         Invoke("RestartLevel", 2f);
                 }
             }
@@ -384,7 +384,7 @@ public class DetectDeath : MonoBehaviour
     /// </summary>
     public void RestartLevel()
     {
-        if (!cOntroller.GameOver)
+        if (!controller.GameOver)
         {
             Time.timeScale = 1;
             ShowScoredImage();
@@ -410,7 +410,7 @@ public class DetectDeath : MonoBehaviour
 
     public void RestartLevel1()
     {
-        if (!cOntroller.GameOver)
+        if (!controller.GameOver)
         {
             Time.timeScale = 1;
             // Multiplayer restarts through the network controller; otherwise the current scene

@@ -7,10 +7,10 @@ using UnityEngine.SceneManagement;
 /// Runs a local round: spawns fighters, reads scores from PlayerPrefs each frame, ends at five
 /// points and pays out money.
 /// </summary>
-public class GameCOntroller : MonoBehaviour 
+public class GameController : MonoBehaviour 
 {
     public GameObject loading;
-    public static GameCOntroller instance;
+    public static GameController instance;
     public GameObject player;
     public GameObject enemy;
     public GameObject player2;

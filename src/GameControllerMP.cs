@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Runs an online round: spawns the local player over the network at its spawn point and hands it
-/// to PlayerController and GameCOntroller.
+/// to PlayerController and GameController.
 /// </summary>
 public class GameControllerMP : MonoBehaviour
 {
@@ -28,7 +28,7 @@ public class GameControllerMP : MonoBehaviour
         player.GetComponent<ManPrefScript>().allMans[PlayerPrefs.GetInt("PlayerSkin")].GetComponent<ChangeSkin>().SetSkinMP(PlayerPrefs.GetInt("Skin"));
 
         // DetectDeath.Start leaves its controller unset online.
-        player.GetComponentInChildren<DetectDeath>().cOntroller = GameCOntroller.instance;
+        player.GetComponentInChildren<DetectDeath>().controller = GameController.instance;
         PlayerController.Instance.ActivateMultiPlayerMode(player);
     }
 

@@ -208,7 +208,7 @@ public class PlayerController : PersistentSingleton<PlayerController>
 
     /// <summary>
     /// Called with the spawned local player; it repeats the Start setup for that object and then
-    /// hands it to GameCOntroller.
+    /// hands it to GameController.
     /// </summary>
     public void ActivateMultiPlayerMode(GameObject Player)
     {
@@ -229,7 +229,7 @@ public class PlayerController : PersistentSingleton<PlayerController>
 
         // Gives the same 0.4 second jump lock as offline play.
         GameStart = 0.4f;
-        GameCOntroller.instance.MPInit(player);
+        GameController.instance.MPInit(player);
     }
 
     public float GameStart;

@@ -37,7 +37,7 @@ public class Tutorial : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Restores the 1.25 game speed used by GameCOntroller.
+	/// Restores the 1.25 game speed used by GameController.
 	/// </summary>
 	public void ResumeTime ()
     {

@@ -203,7 +203,7 @@ public class MatchTests
     public void G9_TheRewardedVideoPaysOnlyWhenAnAdShows()
     {
         // No ad is ready here: however often it is pressed, the pay is not added again.
-        string output = Run(With(Match(), With(Kill("Bot(Clone)", 5), "click GameCOntroller ShowReawrdVideo", "click GameCOntroller ShowReawrdVideo",
+        string output = Run(With(Match(), With(Kill("Bot(Clone)", 5), "click GameController ShowReawrdVideo", "click GameController ShowReawrdVideo",
             "wait 0.5", "show", "wait 0.6", "show")));
         string first = output.Substring(0, output.LastIndexOf("scene "));
         Assert.Contains("volume 0", first.Substring(first.LastIndexOf("scene ")));
@@ -215,11 +215,11 @@ public class MatchTests
     [Fact]
     public void G10_NewGameAndExitToMenu()
     {
-        string output = Run(With(Match(), With(Kill("Bot(Clone)", 1), "click GameCOntroller NewGame", "wait 0.1", "show")));
+        string output = Run(With(Match(), With(Kill("Bot(Clone)", 1), "click GameController NewGame", "wait 0.1", "show")));
         Assert.Contains("AdMob: no interstitial is loaded", output);
         Assert.Equal("MysCore | text \"0\" | animator Start=0 End=0 disabled", Line(LastShow(output), "MysCore"));
 
-        string exit = Run(With(Match(), With(Kill("Bot(Clone)", 5), "click GameCOntroller ExitToMenu", "show", "wait 0.2", "show")));
+        string exit = Run(With(Match(), With(Kill("Bot(Clone)", 5), "click GameController ExitToMenu", "show", "wait 0.2", "show")));
         Assert.NotNull(Line(exit.Substring(0, exit.LastIndexOf("scene ")), "loading"));
         Assert.Equal("MoneyTXT | text \"YOUR MONEY 1000$\"", Line(LastShow(exit), "MoneyTXT"));
     }
@@ -227,11 +227,11 @@ public class MatchTests
     [Fact]
     public void G11_InMatchCharacterChange()
     {
-        string output = Run(With(Match("LoadLevelMulti"), "show", "click GameCOntroller ChangeSkinP2", "wait 0.02", "show"));
+        string output = Run(With(Match("LoadLevelMulti"), "show", "click GameController ChangeSkinP2", "wait 0.02", "show"));
         int before = After(output.Substring(0, output.LastIndexOf("scene ")), "Player2(Clone)")[3] - '1';
         Assert.StartsWith("Man" + ((before + 1) % 3 + 1), After(LastShow(output), "Player2(Clone)"));
         Assert.Equal(1, Count(Section(LastShow(output), "Player2(Clone)"), "Man"));
-        string one = LastShow(Run(With(Match(), "click GameCOntroller ChangeSkinP1", "wait 0.02", "show")));
+        string one = LastShow(Run(With(Match(), "click GameController ChangeSkinP1", "wait 0.02", "show")));
         Assert.StartsWith("Man2", After(one, "Player(Clone)"));
     }
 

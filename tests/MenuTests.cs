@@ -121,7 +121,7 @@ public class MenuTests
     {
         Run("click AudioOpt DisableSound");
         Assert.Equal(0, AudioListener.volume);
-        string output = Run(With(Match(), "click AudioOpt DisableSound", "wait 0.1", "show", "click AudioOpt EnableSound", "click GameCOntroller ExitToMenu", "wait 0.5", "show"));
+        string output = Run(With(Match(), "click AudioOpt DisableSound", "wait 0.1", "show", "click AudioOpt EnableSound", "click GameController ExitToMenu", "wait 0.5", "show"));
         Assert.Contains("scene 1 \"Game\", timeScale 1.25, volume 0", output);
         Assert.StartsWith("scene 0 \"Menu\"", LastShow(output));
         Assert.EndsWith("volume 1", LastShow(output).Split('\n')[0]);
@@ -131,7 +131,7 @@ public class MenuTests
     [Fact]
     public void M10_TheMenuAsksForAnInterstitialAfterAMatch()
     {
-        string output = Run(With(Match(), "click GameCOntroller ExitToMenu", "wait 0.5"));
+        string output = Run(With(Match(), "click GameController ExitToMenu", "wait 0.5"));
         Assert.Equal(1, Count(output, "AdMob: no interstitial is loaded"));
         Assert.Equal(0, PlayerPrefs.GetInt("ShowAdd"));
         Assert.DoesNotContain("no interstitial", Run("wait 0.5"));

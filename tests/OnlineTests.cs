@@ -20,7 +20,7 @@ public class OnlineTests
         Assert.Null(Line(show, "Player2(Clone)"));
         Assert.NotNull(Line(show, "SinglePlayerContr"));
         Assert.NotNull(Line(show, "localControls"));
-        Assert.Same(PlayerController.Instance.player, GameCOntroller.instance.player);
+        Assert.Same(PlayerController.Instance.player, GameController.instance.player);
     }
 
     [Fact]
