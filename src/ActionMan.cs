@@ -22,7 +22,7 @@ public class ActionMan : MonoBehaviour
 
     public bool player2;
     public bool BOT;
-    public float RamdomBotShootTime;
+    public float botHandTurnSpeed;
     public bool ManReverse;
 
     public GameObject AiMuzzle;
@@ -224,7 +224,7 @@ public class ActionMan : MonoBehaviour
             {
                 // During the one-second cooldown the hand sweeps at a random 65 to 90 degrees per
                 // second.
-                botHand.transform.Rotate(new Vector3(0, -1, 0) * Time.deltaTime * RamdomBotShootTime);               
+                botHand.transform.Rotate(new Vector3(0, -1, 0) * Time.deltaTime * botHandTurnSpeed);               
                 coolDown -= Time.deltaTime;              
 
                 if (coolDown < 0)
@@ -277,7 +277,7 @@ public class ActionMan : MonoBehaviour
 
     void Fire()
     {
-        RamdomBotShootTime = Random.Range(65, 90);
+        botHandTurnSpeed = Random.Range(65, 90);
         cooldown = true;
         // Needs PlayerController.Instance.EnemyBullet, botShootPoint and AiMuzzle assigned.
         GameObject bullet = Instantiate(PlayerController.Instance.EnemyBullet, botShootPoint.transform.position, botShootPoint.transform.rotation);

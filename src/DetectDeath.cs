@@ -30,7 +30,7 @@ public class DetectDeath : MonoBehaviour
         }
     }
 
-    GameObject sscrImg;
+    GameObject scoredImage;
     // Start is called before the first frame update
     void Start()
     {
@@ -127,7 +127,7 @@ public class DetectDeath : MonoBehaviour
 
             Time.timeScale = 0.5f;
 
-            Invoke("ReturnTimeSclae", 0.5f);
+            Invoke("ReturnTimeScale", 0.5f);
 
             gameObject.transform.parent.GetComponentInChildren<ActionMan>().enabled = false;
             // "SCORED" is a stored flag that blocks a second point for the same round; once it is
@@ -160,12 +160,12 @@ public class DetectDeath : MonoBehaviour
 
                     if(!PersistentSingleton<PlayerController>.Instance.TwoPlayer)
                     {
-                        sscrImg = AiScored;
+                        scoredImage = AiScored;
                     }
 
                     if(PersistentSingleton<PlayerController>.Instance.TwoPlayer)
                     {
-                        sscrImg = player2Scored;
+                        scoredImage = player2Scored;
                     }
 
                     // Disabling the controller stops further input until the scene reloads.
@@ -191,7 +191,7 @@ public class DetectDeath : MonoBehaviour
                         PlayerPrefs.SetInt("MyScore", 1);
                     }
 
-                    sscrImg = player1Scored;
+                    scoredImage = player1Scored;
 
                     PersistentSingleton<PlayerController>.Instance.enabled = false;
                     PlayerPrefs.SetInt("SCORED",1);
@@ -216,7 +216,7 @@ public class DetectDeath : MonoBehaviour
                     {
                         PlayerPrefs.SetInt("MyScore", 1);
                     }
-                    sscrImg = player1Scored;
+                    scoredImage = player1Scored;
                     PlayerPrefs.SetInt("SCORED",1);
 
                     PersistentSingleton<PlayerController>.Instance.enabled = false;
@@ -254,7 +254,7 @@ public class DetectDeath : MonoBehaviour
             // because Invoke is scaled.
             Time.timeScale = 0.5f;
 
-            Invoke("ReturnTimeSclae", 0.5f);
+            Invoke("ReturnTimeScale", 0.5f);
 
             gameObject.transform.parent.GetComponentInChildren<ActionMan>().enabled = false;
             if(PlayerPrefs.GetInt("SCORED")!=1)
@@ -286,12 +286,12 @@ public class DetectDeath : MonoBehaviour
 
                     if(!PersistentSingleton<PlayerController>.Instance.TwoPlayer)
                     {
-                        sscrImg = AiScored;
+                        scoredImage = AiScored;
                     }
 
                     if(PersistentSingleton<PlayerController>.Instance.TwoPlayer)
                     {
-                        sscrImg = player2Scored;
+                        scoredImage = player2Scored;
                     }
 
                     PersistentSingleton<PlayerController>.Instance.enabled = false;
@@ -313,7 +313,7 @@ public class DetectDeath : MonoBehaviour
                     {
                         PlayerPrefs.SetInt("MyScore", 1);
                     }
-                    sscrImg = player1Scored;
+                    scoredImage = player1Scored;
 
                     PersistentSingleton<PlayerController>.Instance.enabled = false;
                     PlayerPrefs.SetInt("SCORED",1);
@@ -336,7 +336,7 @@ public class DetectDeath : MonoBehaviour
                         PlayerPrefs.SetInt("MyScore", 1);
                     }
 
-                    sscrImg = player1Scored;
+                    scoredImage = player1Scored;
                     PlayerPrefs.SetInt("SCORED",1);
 
                     PersistentSingleton<PlayerController>.Instance.enabled = false;
@@ -373,7 +373,7 @@ public class DetectDeath : MonoBehaviour
             }
     }
 
-    void ReturnTimeSclae()
+    void ReturnTimeScale()
     {
         Time.timeScale = 1;
     }
@@ -395,7 +395,7 @@ public class DetectDeath : MonoBehaviour
     }
 
     /// <summary>
-    /// The banner is not shown in multiplayer, where sscrImg is not set by the RPC path.
+    /// The banner is not shown in multiplayer, where scoredImage is not set by the RPC path.
     /// </summary>
     void ShowScoredImage()
     {
@@ -405,7 +405,7 @@ public class DetectDeath : MonoBehaviour
         }
 
         Time.timeScale = 1;
-        sscrImg.SetActive(true);
+        scoredImage.SetActive(true);
     }
 
     public void RestartLevel1()

@@ -29,22 +29,22 @@ public class ManPrefScript : MonoBehaviour
         
 
         // A bot picks one random model and one of its two skins; Range with int bounds excludes
-        // the maximum, so rnd is 0 or 1.
+        // the maximum, so skin is 0 or 1.
         if(BOT)
         {
-            int rnd = UnityEngine.Random.Range(0, 2);
+            int skin = UnityEngine.Random.Range(0, 2);
 
-            int rnd1 = UnityEngine.Random.Range(0, allMans.Length);
+            int man = UnityEngine.Random.Range(0, allMans.Length);
 
-            allMans[rnd1].SetActive(true);
+            allMans[man].SetActive(true);
 
-            if(rnd == 0)
+            if(skin == 0)
             {
-                allMans[rnd1].GetComponent<Renderer>().material = allMans[rnd1].GetComponent<ChangeSkin>().skin1;
+                allMans[man].GetComponent<Renderer>().material = allMans[man].GetComponent<ChangeSkin>().skin1;
             }
-            if(rnd == 1)
+            if(skin == 1)
             {
-                allMans[rnd1].GetComponent<Renderer>().material = allMans[rnd1].GetComponent<ChangeSkin>().skin2;
+                allMans[man].GetComponent<Renderer>().material = allMans[man].GetComponent<ChangeSkin>().skin2;
             }
         }
 

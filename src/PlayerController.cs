@@ -18,7 +18,7 @@ public class PlayerController : PersistentSingleton<PlayerController>
 
     public GameObject player;
     public Rigidbody playerRBODY;
-    public ActionMan playerSCript;
+    public ActionMan playerScript;
     public GameObject PlayerBullet;
     public GameObject EnemyBullet;
     public GameObject ShootPointPlayer;
@@ -27,7 +27,7 @@ public class PlayerController : PersistentSingleton<PlayerController>
 
     public GameObject player2;
     public Rigidbody playerRBODY2;
-    public ActionMan playerSCript2;
+    public ActionMan playerScript2;
     public GameObject PlayerBullet2;
     public GameObject ShootPointPlayer2;
     public Transform PlayerHand2;
@@ -115,7 +115,7 @@ public class PlayerController : PersistentSingleton<PlayerController>
             player = GameObject.FindGameObjectWithTag("Player");
 
             playerRBODY = player.GetComponent<Rigidbody>();
-            playerSCript = player.GetComponent<ActionMan>();
+            playerScript = player.GetComponent<ActionMan>();
 
             PlayerHand = player.gameObject.GetComponentInChildren<HingeJoint>().GetComponent<Transform>();
             // This starting hand rotation is restored each time a shot begins.
@@ -177,7 +177,7 @@ public class PlayerController : PersistentSingleton<PlayerController>
         player2 = GameObject.FindGameObjectWithTag("Player2");
 
         playerRBODY2 = player2.GetComponent<Rigidbody>();
-        playerSCript2 = player2.GetComponent<ActionMan>();
+        playerScript2 = player2.GetComponent<ActionMan>();
 
         PlayerHand2 = player2.gameObject.GetComponentInChildren<HingeJoint>().GetComponent<Transform>();
         myHandRot2 = PlayerHand2.transform.rotation;
@@ -222,7 +222,7 @@ public class PlayerController : PersistentSingleton<PlayerController>
         localControls.SetActive(true);
 
         playerRBODY = player.GetComponent<Rigidbody>();
-        playerSCript = player.GetComponent<ActionMan>();
+        playerScript = player.GetComponent<ActionMan>();
 
         PlayerHand = player.gameObject.GetComponentInChildren<HingeJoint>().GetComponent<Transform>();
         myHandRot = PlayerHand.transform.rotation;
@@ -313,12 +313,12 @@ public class PlayerController : PersistentSingleton<PlayerController>
         // A jump needs the feet grounded, the head off the ground and the start lock over. The
         // button is disabled and re-enabled 1.5 seconds later through Invoke by name, so renaming
         // InterJump2 breaks this.
-        if (playerSCript2.grounded && !playerSCript2.headOnGround && GameStart <= 0)
+        if (playerScript2.grounded && !playerScript2.headOnGround && GameStart <= 0)
         {
             jump2.interactable = false;
             Invoke("InterJump2", 1.5f);
 
-            playerSCript2.timer = 3.0f;
+            playerScript2.timer = 3.0f;
             playerRBODY2.AddRelativeForce(Vector3.up * 800);
         }
     }
@@ -327,7 +327,7 @@ public class PlayerController : PersistentSingleton<PlayerController>
     {
         player2Muzzle.SetActive(true);
         GameObject bullet = Instantiate(PlayerBullet2, ShootPointPlayer2.transform.position, ShootPointPlayer2.transform.rotation);
-        bullet.GetComponent<Bullet>().reverse = playerSCript2.ManReverse;
+        bullet.GetComponent<Bullet>().reverse = playerScript2.ManReverse;
     }
     public void ResetRotation2()
     {
@@ -348,7 +348,7 @@ public class PlayerController : PersistentSingleton<PlayerController>
 
     public void Jump()
     {
-        if (playerSCript.grounded && !playerSCript.headOnGround && GameStart <= 0)
+        if (playerScript.grounded && !playerScript.headOnGround && GameStart <= 0)
         {
             jump1.interactable = false;
             jump.interactable = false;
@@ -356,7 +356,7 @@ public class PlayerController : PersistentSingleton<PlayerController>
             Invoke("InterJump", 1.5f);
             jump.interactable = false;
 
-            playerSCript.timer = 3.0f;
+            playerScript.timer = 3.0f;
             playerRBODY.AddRelativeForce(Vector3.up * 800);
         }
     }
@@ -367,7 +367,7 @@ public class PlayerController : PersistentSingleton<PlayerController>
     /// </summary>
     public void Fire()
     {
-        if (!playerSCript.cooldown)
+        if (!playerScript.cooldown)
         {
             PlayerFire();
         }
@@ -383,7 +383,7 @@ public class PlayerController : PersistentSingleton<PlayerController>
         {
             player1Muzzle.SetActive(true);
             GameObject bullet = Instantiate(PlayerBullet, ShootPointPlayer.transform.position, ShootPointPlayer.transform.rotation);
-            bullet.GetComponent<Bullet>().reverse = playerSCript.ManReverse;
+            bullet.GetComponent<Bullet>().reverse = playerScript.ManReverse;
         }
     }
 
@@ -404,7 +404,7 @@ public class PlayerController : PersistentSingleton<PlayerController>
         {
             bullet = PhotonNetwork.Instantiate(PlayerBullet.name, ShootPointPlayer.transform.position, ShootPointPlayer.transform.rotation, 0);
         }
-        bullet.GetComponent<Bullet>().reverse = playerSCript.ManReverse;
+        bullet.GetComponent<Bullet>().reverse = playerScript.ManReverse;
     }
 
     /// <summary>

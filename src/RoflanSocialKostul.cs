@@ -23,7 +23,7 @@ public class RoflanSocialKostul : MonoBehaviour
 
     public void Hide()
     {
-        DisableButtons1();
+        DisableButtonsAtOnce();
     }
 
     /// <summary>
@@ -64,7 +64,7 @@ public class RoflanSocialKostul : MonoBehaviour
     /// <summary>
     /// Hides the buttons at once, resets Start on the parent and End on the HideButtons animator.
     /// </summary>
-    void DisableButtons1()
+    void DisableButtonsAtOnce()
     {
         gameObject.GetComponentInParent<Animator>().SetInteger("Start", 0);
         HideButtons.GetComponent<Animator>().SetInteger("End", 0);
