@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// Jobs G1 to G15: the local match, scene 1, reached from the menu.
+// The local match, scene 1, reached from the menu.
 public class MatchTests
 {
     static string[] Kill(string fighter, int times, string collider = "Death")
@@ -12,7 +12,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void G1_OnePlayerRoundSetUp()
+    public void OnePlayerRoundSetUp()
     {
         string output = Run(With(Match(), "show"));
         string show = LastShow(output);
@@ -34,7 +34,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void G1_TwoPlayerRoundSetUp()
+    public void TwoPlayerRoundSetUp()
     {
         // The bodies are those picked in the menu's two-player canvas.
         string show = LastShow(Run(With(new[] { "wait 0.1", "click MenuController GoToMultiplayerMode", "click MenuController Change1SkinP1Right",
@@ -52,7 +52,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void G2_PlayerOneAimsFiresAndJumps()
+    public void PlayerOneAimsFiresAndJumps()
     {
         string output = Run(With(Match(), "touch Player(Clone)/Feet Ground", "press e", "wait 0.5", "release e", "wait 0.02", "show",
             "press w", "wait 0.02", "release w", "show", "wait 1.3", "show"));
@@ -71,7 +71,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void G3_PlayerTwoAimsFiresAndJumps()
+    public void PlayerTwoAimsFiresAndJumps()
     {
         string output = Run(With(Match("LoadLevelMulti"), "touch Player2(Clone)/Feet Ground", "press o", "wait 0.5", "release o", "wait 0.02", "show",
             "press i", "wait 0.02", "pointer Shoot2 down", "wait 0.2", "pointer Shoot2 up", "wait 0.02", "show"));
@@ -85,7 +85,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void G4_BulletsFlyPushTheFighterTheyHitAndVanish()
+    public void BulletsFlyPushTheFighterTheyHitAndVanish()
     {
         string output = Run(With(Match(), "press e", "wait 0.02", "release e", "wait 0.02", "show", "wait 0.02", "show",
             "touch PlayerBullet(Clone) Bot(Clone)", "wait 0.02", "show"));
@@ -109,7 +109,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void G4_EachHitPushesOnceToItsOwnersSide()
+    public void EachHitPushesOnceToItsOwnersSide()
     {
         // The bot's bullet pushes the player left, once.
         string bot = LastShow(Run(With(Match(), "wait 0.5", "touch EnemyBullet(Clone) Player(Clone)", "wait 0.02", "show")));
@@ -124,7 +124,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void G5_ATiltedFighterRightsItself()
+    public void ATiltedFighterRightsItself()
     {
         string output = Run(With(Match(), "touch Player(Clone)/Feet Ground", "touch Player(Clone)/Head Ground", "wait 1",
             "turn Player(Clone) 30", "wait 0.02", "show", "wait 1.5", "show"));
@@ -133,7 +133,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void G6_TheBotFiresOnACooldownAndJumps()
+    public void TheBotFiresOnACooldownAndJumps()
     {
         string show = LastShow(Run(With(Match(), "touch Bot(Clone)/Feet Ground", "wait 2", "show")));
         int bullets = Count(show, "EnemyBullet(Clone)");
@@ -143,7 +143,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void G7_ADeathScoresForTheOtherSideAndReloadsTheRound()
+    public void ADeathScoresForTheOtherSideAndReloadsTheRound()
     {
         string output = Run(With(Match(), "touch Bot(Clone)/DeathDetector Death", "wait 0.02", "show", "wait 2.6", "show", "wait 0.8", "show"));
         string[] shows = output.Split("scene 1").Skip(1).ToArray();
@@ -160,7 +160,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void G7_ScoringBranches()
+    public void ScoringBranches()
     {
         // Two-player: the point goes to player 2.
         string two = LastShow(Run(With(Match("LoadLevelMulti"), "touch Player(Clone)/DeathDetector Death", "wait 2.6", "show")));
@@ -178,7 +178,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void G8_FivePointsEndTheMatchAndPayOnce()
+    public void FivePointsEndTheMatchAndPayOnce()
     {
         string show = LastShow(Run(With(Match(), With(Kill("Bot(Clone)", 5), "wait 1", "show"))));
         Assert.NotNull(Line(show, "victoryImage0"));
@@ -188,7 +188,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void G8_ALossPaysPerOwnPointAndTwoPlayersEarnNothing()
+    public void ALossPaysPerOwnPointAndTwoPlayersEarnNothing()
     {
         string loss = LastShow(Run(With(Match(), With(Kill("Bot(Clone)", 2), With(Kill("Player(Clone)", 5), "wait 1", "show")))));
         Assert.NotNull(Line(loss, "victoryImage2"));
@@ -200,7 +200,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void G9_TheRewardedVideoPaysOnlyWhenAnAdShows()
+    public void TheRewardedVideoPaysOnlyWhenAnAdShows()
     {
         // No ad is ready here: however often it is pressed, the pay is not added again.
         string output = Run(With(Match(), With(Kill("Bot(Clone)", 5), "click GameController ShowReawrdVideo", "click GameController ShowReawrdVideo",
@@ -213,7 +213,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void G10_NewGameAndExitToMenu()
+    public void NewGameAndExitToMenu()
     {
         string output = Run(With(Match(), With(Kill("Bot(Clone)", 1), "click GameController NewGame", "wait 0.1", "show")));
         Assert.Contains("AdMob: no interstitial is loaded", output);
@@ -225,7 +225,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void G11_InMatchCharacterChange()
+    public void InMatchCharacterChange()
     {
         string output = Run(With(Match("LoadLevelMulti"), "show", "click GameController ChangeSkinP2", "wait 0.02", "show"));
         int before = After(output.Substring(0, output.LastIndexOf("scene ")), "Player2(Clone)")[3] - '1';
@@ -236,7 +236,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void G12_BombsFallAndGoOff()
+    public void BombsFallAndGoOff()
     {
         string output = Run("wait 0.1", "click MenuController LoadLevelSingle", "wait 0.12", "wait 0.9", "show", "wait 0.5", "show",
             "touch Bomb(Clone)/BombChild Player(Clone)", "wait 0.02", "show", "wait 1.7", "show");
@@ -251,7 +251,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void G13_DisableIfMultiHidesInTwoPlayerModeAndOffline()
+    public void DisableIfMultiHidesInTwoPlayerModeAndOffline()
     {
         string one = LastShow(Run(With(Match(), "show", "net off", "wait 0.02", "show")));
         Assert.Null(Line(one, "DisableIfMulti"));
@@ -263,7 +263,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void G14_AdsAreSetUpAtTheMatchStart()
+    public void AdsAreSetUpAtTheMatchStart()
     {
         string output = Run(With(Match(), "show"));
         string match = output.Substring(output.IndexOf("Unity Ads"));
@@ -274,7 +274,7 @@ public class MatchTests
     }
 
     [Fact]
-    public void G15_FeetFollowTheBodyUpright()
+    public void FeetFollowTheBodyUpright()
     {
         string show = LastShow(Run(With(Match(), "turn Player(Clone) 30", "wait 0.02", "show")));
         Assert.Equal("Feet pos (-5, 0, 0)", Line(Section(show, "Player(Clone)"), "Feet"));

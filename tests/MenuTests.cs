@@ -2,11 +2,11 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// Jobs M1 to M12: the menu, scene 0.
+// The menu, scene 0.
 public class MenuTests
 {
     [Fact]
-    public void M1_MoneyAndTheShownCharactersPrice()
+    public void MoneyAndTheShownCharactersPrice()
     {
         string output = Run("wait 0.1", "show", "click MenuController ChangeSkinP1Right", "wait 0.1", "show");
         string first = output.Substring(0, output.LastIndexOf("scene "));
@@ -24,7 +24,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M2_BrowsingWrapsAtBothEnds()
+    public void BrowsingWrapsAtBothEnds()
     {
         string output = Run("wait 0.1", "click MenuController ChangeSkinP1Left", "wait 0.1", "show", "click MenuController ChangeSkinP1Right", "wait 0.1", "show");
         string left = output.Substring(0, output.LastIndexOf("scene "));
@@ -35,7 +35,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M3_BuyCharTakesThePriceOnlyWhenMoneyIsEnough()
+    public void BuyCharTakesThePriceOnlyWhenMoneyIsEnough()
     {
         string output = Run("wait 0.1", "click MenuController ChangeSkinP1Right", "wait 0.1", "click MenuController BuyChar", "wait 0.1", "show",
             "click MenuController AddMoney", "click MenuController BuyChar", "wait 0.1", "show");
@@ -51,7 +51,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M4_BuySkinTakesHalfThePriceAndUnlocksSkin2()
+    public void BuySkinTakesHalfThePriceAndUnlocksSkin2()
     {
         string output = Run("wait 0.1", "click MenuController AddMoney", "click MenuController BuySkin", "wait 0.1", "show");
         Assert.Equal("MoneyTXT | text \"YOUR MONEY 9500$\"", Line(output, "MoneyTXT"));
@@ -60,7 +60,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M5_TheChosenSkinIsShownAndCarriedIntoTheMatch()
+    public void TheChosenSkinIsShownAndCarriedIntoTheMatch()
     {
         string output = Run(With(new[] { "wait 0.1", "click MenuController AddMoney", "click MenuController ChangeSkinP1Right", "click MenuController BuyChar",
             "click MenuController BuySkin", "click MenuController Skin2Choose", "wait 0.1", "show" }, "click MenuController LoadLevelSingle", "wait 1", "show"));
@@ -71,7 +71,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M6_TheTwoPickersStepTheirOwnFigures()
+    public void TheTwoPickersStepTheirOwnFigures()
     {
         string output = Run("wait 0.1", "click MenuController GoToMultiplayerMode", "click MenuController Change1SkinP1Right", "click MenuController Change2SkinP1Left", "wait 0.1", "show");
         string show = LastShow(output);
@@ -85,7 +85,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M7_LoadLevelSingleAndMultiStoreTheModeAndLoadTheMatch()
+    public void LoadLevelSingleAndMultiStoreTheModeAndLoadTheMatch()
     {
         string output = Run("wait 0.1", "click MenuController LoadLevelMulti", "wait 0.5", "show", "wait 0.6", "show");
         Assert.StartsWith("scene 0", output.Substring(output.IndexOf("scene ")));
@@ -98,7 +98,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M8_LinksOpenAndTheSocialButtonsShowAndHide()
+    public void LinksOpenAndTheSocialButtonsShowAndHide()
     {
         string output = Run("click MenuController VK", "click MenuController YouTube", "wait 0.1",
             "click RoflanSocialKostul StartAnim", "wait 0.1", "show", "click RoflanSocialKostul StartAnim", "wait 0.5", "show", "wait 0.6", "show",
@@ -117,7 +117,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M9_SoundTogglesAndOneMusicObjectLivesOn()
+    public void SoundTogglesAndOneMusicObjectLivesOn()
     {
         Run("click AudioOpt DisableSound");
         Assert.Equal(0, AudioListener.volume);
@@ -129,7 +129,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M10_TheMenuAsksForAnInterstitialAfterAMatch()
+    public void TheMenuAsksForAnInterstitialAfterAMatch()
     {
         string output = Run(With(Match(), "click GameController ExitToMenu", "wait 0.5"));
         Assert.Equal(1, Count(output, "AdMob: no interstitial is loaded"));
@@ -138,14 +138,14 @@ public class MenuTests
     }
 
     [Fact]
-    public void M11_ExitEndsTheHost()
+    public void ExitEndsTheHost()
     {
         Run("wait 0.1");
         Assert.False(Host.Run("click MenuController Exit"));
     }
 
     [Fact]
-    public void M12_TheFigureTurnsAndTheContextMenuSetsMoney()
+    public void TheFigureTurnsAndTheContextMenuSetsMoney()
     {
         string output = Run("click MenuController AddMoney", "wait 0.2", "show", "click MenuController ClearMoney", "wait 0.1", "show");
         Assert.Equal("player rot (0, -30, 0)", Line(output.Substring(0, output.LastIndexOf("scene ")), "player"));

@@ -2,13 +2,13 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// Jobs O1 to O4: the online match, scene 2, on the Photon stand-in.
+// The online match, scene 2, on the Photon stand-in.
 public class OnlineTests
 {
     static readonly string[] Online = { "wait 0.1", "click MenuController LoadLevelOnline", "wait 1" };
 
     [Fact]
-    public void O1_O2_TheMenuStartsAnOnlineMatchWithTheChosenCharacter()
+    public void TheMenuStartsAnOnlineMatchWithTheChosenCharacter()
     {
         string show = LastShow(Run(With(new[] { "wait 0.1", "click MenuController AddMoney", "click MenuController ChangeSkinP1Right", "click MenuController BuyChar",
             "click MenuController BuySkin", "click MenuController Skin2Choose" }, With(Online, "show"))));
@@ -24,7 +24,7 @@ public class OnlineTests
     }
 
     [Fact]
-    public void O3_OnlineControlsFireAndBombsGoThroughPhoton()
+    public void OnlineControlsFireAndBombsGoThroughPhoton()
     {
         string output = Run(With(Online, "press e", "wait 0.5", "release e", "wait 0.02", "show", "pointer Shoot down", "wait 0.2", "pointer Shoot up", "wait 0.02", "show"));
         string first = output.Substring(0, output.LastIndexOf("scene "));
@@ -35,7 +35,7 @@ public class OnlineTests
     }
 
     [Fact]
-    public void O4_AnOnlineDeathBreaksThePlayerAndRestartsTheArena()
+    public void AnOnlineDeathBreaksThePlayerAndRestartsTheArena()
     {
         string output = Run(With(Online, "touch Player(Clone)/DeathDetector TrainDeath", "wait 0.02", "show", "wait 2.6", "show", "wait 0.8", "show"));
         string[] shows = output.Split("scene 2 \"Online\"");
