@@ -12,10 +12,10 @@ public class DisableIfMulti : MonoBehaviour
     {
         // && binds tighter than ||, so lost connection hides the object whatever the money flag or
         // mode.
-        if(money==false && PlayerPrefs.GetInt("SinglePlayer")==0 || Application.internetReachability == NetworkReachability.NotReachable)
+        if(money==false && PlayerPrefs.GetInt("SinglePlayer") == (int)GameMode.TwoPlayer || Application.internetReachability == NetworkReachability.NotReachable)
         gameObject.SetActive(false);
 
-        if (money == true && PlayerPrefs.GetInt("SinglePlayer") == 0)
+        if (money == true && PlayerPrefs.GetInt("SinglePlayer") == (int)GameMode.TwoPlayer)
             gameObject.SetActive(false);
     }
 

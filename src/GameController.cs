@@ -58,13 +58,13 @@ public class GameController : MonoBehaviour
         {
             // SinglePlayer 1 spawns a bot as the opponent, 0 spawns a second local player at the
             // same spot.
-            if (PlayerPrefs.GetInt("SinglePlayer") == 1)
+            if (PlayerPrefs.GetInt("SinglePlayer") == (int)GameMode.OnePlayer)
             {
                 Instantiate(playerPrefab, playerPos.position, Quaternion.identity);
                 Instantiate(BotPrefab, player2Pos.position, Quaternion.identity);
             }
 
-            if (PlayerPrefs.GetInt("SinglePlayer") == 0)
+            if (PlayerPrefs.GetInt("SinglePlayer") == (int)GameMode.TwoPlayer)
             {
                 Instantiate(playerPrefab, playerPos.position, Quaternion.identity);
                 Instantiate(player2Prefab, player2Pos.position, Quaternion.identity);

@@ -203,9 +203,7 @@ public class MenuController : MonoBehaviour
         PlayerPrefs.DeleteKey("SCORED");
         PlayerPrefs.DeleteKey("EnemyScore");
         PlayerPrefs.DeleteKey("MyScore");
-        // SinglePlayer is 1 here and 0 for multiplayer; the GameMode enum uses the same values for
-        // OnePlayer and TwoPlayer.
-        PlayerPrefs.SetInt("SinglePlayer", 1);
+        PlayerPrefs.SetInt("SinglePlayer", (int)GameMode.OnePlayer);
         // Scene 1 is loaded after a short delay through Loading.
         Invoke("Loading", 0.1f);
     }
@@ -216,7 +214,7 @@ public class MenuController : MonoBehaviour
         PlayerPrefs.DeleteKey("SCORED");
         PlayerPrefs.DeleteKey("EnemyScore");
         PlayerPrefs.DeleteKey("MyScore");
-        PlayerPrefs.SetInt("SinglePlayer", 0);
+        PlayerPrefs.SetInt("SinglePlayer", (int)GameMode.TwoPlayer);
             Invoke("Loading", 1f);
     }
 

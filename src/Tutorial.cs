@@ -15,7 +15,7 @@ public class Tutorial : MonoBehaviour {
     void Start()
     {
         // The flags are saved at once, so quitting mid-tutorial still marks it seen.
-        if (PlayerPrefs.GetInt("SinglePlayer") == 1 && PlayerPrefs.GetInt("SinglePlayerTutor") == 0)
+        if (PlayerPrefs.GetInt("SinglePlayer") == (int)GameMode.OnePlayer && PlayerPrefs.GetInt("SinglePlayerTutor") == 0)
         {
             STOP = true;
             b1.SetActive(true);
@@ -23,7 +23,7 @@ public class Tutorial : MonoBehaviour {
             b3.SetActive(true);
             PlayerPrefs.SetInt("SinglePlayerTutor", 1);
         }
-        if (PlayerPrefs.GetInt("SinglePlayer") == 0 && PlayerPrefs.GetInt("MultiPlayerTutor") == 0)
+        if (PlayerPrefs.GetInt("SinglePlayer") == (int)GameMode.TwoPlayer && PlayerPrefs.GetInt("MultiPlayerTutor") == 0)
         {
             STOP = true;
             b1.SetActive(true);
