@@ -121,7 +121,7 @@ public class ActionMan : MonoBehaviour
                 // snapping upright.
                 if(timer < 0f)
                 {                   
-                    transform.Rotate(new Vector3(0, 0, 1) * Time.deltaTime * (-170));
+                    transform.Rotate(Vector3.forward * Time.deltaTime * (-170));
                     if (timer < -1f)
                     {
                         gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionZ;
@@ -149,7 +149,7 @@ public class ActionMan : MonoBehaviour
                 timer -= Time.deltaTime;
                 if (timer < 0f)
                 {                   
-                    transform.Rotate(new Vector3(0, 0, 1) * Time.deltaTime * 170);
+                    transform.Rotate(Vector3.forward * Time.deltaTime * 170);
                     if (timer < -1f)
                     {
                         gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionZ;
@@ -181,12 +181,12 @@ public class ActionMan : MonoBehaviour
                     // from a 0.5 delay.
                     if (transform.rotation.z > 0 && timer > -1)
                     {
-                        transform.Rotate(new Vector3(0, 0, 1) * Time.deltaTime * (-400));
+                        transform.Rotate(Vector3.forward * Time.deltaTime * (-400));
                     }
 
                     if (transform.rotation.z < 0 && timer > -1)
                     {
-                        transform.Rotate(new Vector3(0, 0, 1) * Time.deltaTime * (400));
+                        transform.Rotate(Vector3.forward * Time.deltaTime * 400);
                     }
 
                     if (timer < -1)
@@ -224,7 +224,7 @@ public class ActionMan : MonoBehaviour
             {
                 // During the one-second cooldown the hand sweeps at a random 65 to 90 degrees per
                 // second.
-                botHand.transform.Rotate(new Vector3(0, -1, 0) * Time.deltaTime * botHandTurnSpeed);               
+                botHand.transform.Rotate(Vector3.down * Time.deltaTime * botHandTurnSpeed);               
                 coolDown -= Time.deltaTime;              
 
                 if (coolDown < 0)
@@ -261,7 +261,7 @@ public class ActionMan : MonoBehaviour
         if (grounded)
         {
             // Random tilt of -30 to 29 degrees before the jump.
-            transform.Rotate(new Vector3(0, 0, 1) * (Random.Range(-30, 30)));
+            transform.Rotate(Vector3.forward * Random.Range(-30, 30));
             if (randomSign == 0)
             {
                 GetComponent<Rigidbody>().AddForce(Vector3.left * Random.Range(0, 100));

@@ -257,16 +257,16 @@ public class PlayerController : PersistentSingleton<PlayerController>
             {
                 if (gameControllerMP.PlayerId == 0)
                 {
-                    PlayerHand.transform.Rotate(new Vector3(0, 0, 1) * Time.deltaTime * 115f);
+                    PlayerHand.transform.Rotate(Vector3.forward * Time.deltaTime * 115f);
                 }
                 else
                 {
-                    PlayerHand.transform.Rotate(new Vector3(0, -1, 0) * Time.deltaTime * 115f);
+                    PlayerHand.transform.Rotate(Vector3.down * Time.deltaTime * 115f);
                 }
             }
             else
             {
-                PlayerHand.transform.Rotate(new Vector3(0, 0, 1) * Time.deltaTime * 115f);
+                PlayerHand.transform.Rotate(Vector3.forward * Time.deltaTime * 115f);
             }              
         }
 
@@ -289,7 +289,7 @@ public class PlayerController : PersistentSingleton<PlayerController>
         //PLAYER 2 CONTROLS
         if (Input.GetKey("o"))
         {
-            PlayerHand2.transform.Rotate(new Vector3(0, -1, 0) * Time.deltaTime * 115f);
+            PlayerHand2.transform.Rotate(Vector3.down * Time.deltaTime * 115f);
         }
 
         if (Input.GetKeyUp("o"))

@@ -13,6 +13,6 @@ public class RotateInMenu : MonoBehaviour
     void Update()
     {
         // Spins about the Y axis at 150 degrees per second, whatever the frame rate.
-        transform.Rotate(new Vector3(0, -1, 0) * Time.deltaTime * 150);
+        transform.Rotate(Vector3.down * Time.deltaTime * 150);
     }
 }

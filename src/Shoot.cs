@@ -23,11 +23,11 @@ public class Shoot : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
                 // axes as the keyboard but faster.
                 if (GameControllerMP.Instance.PlayerId == 0)
                 {
-                    PersistentSingleton<PlayerController>.Instance.PlayerHand.transform.Rotate(new Vector3(0, 0, 1) * Time.deltaTime * 150f);
+                    PersistentSingleton<PlayerController>.Instance.PlayerHand.transform.Rotate(Vector3.forward * Time.deltaTime * 150f);
                 }
                 else
                 {
-                    PersistentSingleton<PlayerController>.Instance.PlayerHand.transform.Rotate(new Vector3(0, -1, 0) * Time.deltaTime * 150f);
+                    PersistentSingleton<PlayerController>.Instance.PlayerHand.transform.Rotate(Vector3.down * Time.deltaTime * 150f);
                 }
             }
         }
@@ -35,7 +35,7 @@ public class Shoot : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         {
             if (HOLD)
             {
-                PersistentSingleton<PlayerController>.Instance.PlayerHand.transform.Rotate(new Vector3(0, 0, 1) * Time.deltaTime * 150f);
+                PersistentSingleton<PlayerController>.Instance.PlayerHand.transform.Rotate(Vector3.forward * Time.deltaTime * 150f);
             }
         }
     }

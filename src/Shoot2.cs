@@ -17,7 +17,7 @@ public class Shoot2 : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
         {
 
             // Always -Y, the same axis as the o key.
-            PersistentSingleton<PlayerController>.Instance.PlayerHand2.transform.Rotate(new Vector3(0, -1, 0) * Time.deltaTime * 150f);
+            PersistentSingleton<PlayerController>.Instance.PlayerHand2.transform.Rotate(Vector3.down * Time.deltaTime * 150f);
         }
     }
 

@@ -37,7 +37,7 @@ public class setmypos : MonoBehaviour
 
         if (feet)
         {
-            transform.eulerAngles = new Vector3(0, 0, 0);
+            transform.eulerAngles = Vector3.zero;
         }
     }
 }
